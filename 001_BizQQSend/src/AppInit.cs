@@ -2,9 +2,6 @@ using System.Security.Cryptography;
 using System.Security.Principal;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using AppSetting;
-using AppObject;
-using Win32API;
 
 namespace BizQQSend
 {

@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using bfbqf.Func;
+using MailSend.Other.Func;
 using System.IO;
 
 namespace QQGroup.AppObject

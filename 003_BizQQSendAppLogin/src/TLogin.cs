@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO;
+using bfbqf.UserCenter;
 
 
 namespace BizQQSend.AppLogin
@@ -81,11 +82,29 @@ namespace BizQQSend.AppLogin
 		/// skips the OEM title and link URLs, so the designer Tags stay.
 		/// </summary>
 		public DialogResult ShowDialog() {
-			ImageLogo.Text = MailSend.Other.Service.PublicVariablesService.RwxCom.GetOEM("title");
-			LinkLabelRegAccount.Tag = MailSend.Other.Service.PublicVariablesService.RwxCom.GetOEM("reglink");
-			LinkLabelChangePassword.Tag = MailSend.Other.Service.PublicVariablesService.RwxCom.GetOEM("changepwlink");
+			ImageLogo.Text = RWXComLibrary.RWXCom.GetOEM("title");
+			LinkLabelRegAccount.Tag = RWXComLibrary.RWXCom.GetOEM("reglink");
+			LinkLabelChangePassword.Tag = RWXComLibrary.RWXCom.GetOEM("changepwlink");
 			DialogResult dr = base.ShowDialog();
 			return dr;
+		}
+
+		/// <summary>
+		/// Runs the dialog and hands out the logged-in user for the main window.
+		/// </summary>
+		public DialogResult ShowDialog(out TUserInfo UserInfo) {
+			DialogResult dr = ShowDialog();
+			UserInfo = new TUserInfo();
+			return dr;
+		}
+
+		/// <summary>
+		/// Fills in the user name and password first; true when the dialog closes with OK.
+		/// </summary>
+		public bool? ShowDialog(string Username, string Password, out TUserInfo UserInfo) {
+			TextUsername.Text = Username;
+			TextPassword.Text = Password;
+			return ShowDialog(out UserInfo) == DialogResult.OK;
 		}
 		#endregion
 
@@ -121,7 +140,7 @@ namespace BizQQSend.AppLogin
 		{
 			// ☆★☆★☆★☆★☆★☆★☆★☆★☆★☆★
 			// 登陆软件
-			RWXComLibrary.Enumeration.EnumerationLoginStatus LoginStatus = MailSend.Other.Service.PublicVariablesService.RwxCom.Login(username,password,"qiyeqq");
+			RWXComLibrary.Enumeration.EnumerationLoginStatus LoginStatus = RWXComLibrary.RWXCom.Login(username,password,"qiyeqq");
 			// Failures show a message and leave DialogResult unchanged, so the dialog stays open.
 			// A status not listed shows nothing.
 			switch (LoginStatus)
@@ -153,7 +172,7 @@ namespace BizQQSend.AppLogin
 			
 			MailSend.Other.Func.Config.SaveReg("username",username);
 			// 判断是否为试用账号
-			if (MailSend.Other.Service.PublicVariablesService.RwxCom.UserType != RWXComLibrary.Enumeration.EnumerationUserType.BuyUser)
+			if (RWXComLibrary.RWXCom.UserType != RWXComLibrary.Enumeration.EnumerationUserType.BuyUser)
 			{
                 MailSend.Other.Func.MsgBox.ShowInfoBox("普通账号只可以“连续发送30条消息”或“连续添加30个好友”\n若想无限制使用请联系客服购买。");
 			}

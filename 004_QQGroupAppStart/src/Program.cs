@@ -1,11 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
-using MailSend.AppObject;
+using MailSend.Other.Func;
 using bfbqf;
-using bfbqf.PubilcValue;
+using RWXComLibrary;
 using bfbqf.UserCenter;
-using QQGroup.AppLogin;
+using BizQQSend.AppLogin;
 using QQGroup.AppObject;
 using RWXComLibrary.Enumeration;
 using QQGroup.AppMain;
@@ -66,6 +66,7 @@ namespace QQGroup.AppStart
                     {
                         using (TMainForm mainForm = new TMainForm(UserInfo))
                         {
+                            MainForm = mainForm;
                             se.AddContextMenuStrip(mainForm.Group_cms);
                             se.AddContextMenuStrip(mainForm.QQ_cms);
                             mainForm.ShowDialog();
@@ -77,6 +78,7 @@ namespace QQGroup.AppStart
                 {
                     using (TMainForm mainForm = new TMainForm(UserInfo))
                     {
+                        MainForm = mainForm;
                         se.AddContextMenuStrip(mainForm.Group_cms);
                         se.AddContextMenuStrip(mainForm.QQ_cms);
                         mainForm.ShowDialog();
