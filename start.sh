@@ -10,4 +10,6 @@ python3 stubs/server.py "$port" stubs/www &
 server=$!
 trap 'kill $server' EXIT
 until python3 -c "import socket; socket.create_connection(('127.0.0.1', $port)).close()" 2>/dev/null; do sleep 0.2; done
+# Under MONO_IOMAP=all, File.Exists looks for the hosts file by its backslash name, the file streams by its folder path.
+if [ -f C:/Windows/System32/drivers/etc/hosts ]; then ln -sfn C:/Windows/System32/drivers/etc/hosts 'C:\Windows\System32\drivers\etc\hosts'; fi
 MONO_IOMAP=all http_proxy=http://127.0.0.1:$port mono bin/Debug/net48/QQGroupAppStart.exe "$@"

@@ -112,6 +112,27 @@ namespace Tests
         }
 
         [Fact]
+        public void LinkClickOpensTheOemLinkInTheBrowser()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            string opened = Path.Combine(dir, "opened");
+            File.WriteAllText(Path.Combine(dir, "browser.sh"), "echo \"$1\" > '" + opened + ".part' && mv '" + opened + ".part' '" + opened + "'\n");
+            Environment.SetEnvironmentVariable("BROWSER", "sh " + Path.Combine(dir, "browser.sh"));
+            RWXCom.Init(new string[0], 10, "reglink=http://reg.test/", 600);
+            TLogin lo = new TLogin();
+            Show(lo, () =>
+            {
+                LinkLabel link = Ui.Find<LinkLabel>(lo, "LinkLabelRegAccount");
+                Ui.Call(typeof(LinkLabel), link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
+            });
+            RWXCom.Init(new string[0], 10, "", 600);
+            for (int i = 0; i < 100 && !File.Exists(opened); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal("http://reg.test/", File.ReadAllText(opened).Trim());
+        }
+
+        [Fact]
         public void GivenNameAndPasswordAreFilledIn()
         {
             TLogin lo = new TLogin();

@@ -9,7 +9,8 @@ namespace MailSend.Other.Func
     public class NetWork
     {
         /// <summary>
-        /// Opens the link in the default browser; a link that can't be opened is passed over.
+        /// Opens the link in the default browser, through xdg-open where the system refuses a URL
+        /// (Mono on Linux); a link that can't be opened is passed over.
         /// </summary>
         public static void OpenLink(object Url)
         {
@@ -19,6 +20,13 @@ namespace MailSend.Other.Func
             }
             catch
             {
+                try
+                {
+                    Process.Start("xdg-open", Convert.ToString(Url));
+                }
+                catch
+                {
+                }
             }
         }
 
