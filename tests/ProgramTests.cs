@@ -28,7 +28,7 @@ namespace Tests
             File.WriteAllText(Path.Combine(dir, "Data", "SetOEM.oem"), "maintitle=示例群助手 专业版\r\n");
             using (FakeServer server = new FakeServer())
             {
-                server.Conv = "9|其他|示例|title=Other\r\n10|示例|示例群助手|title=Demo;officalurl=http://www.example.com/\r\n";
+                server.Conv = "编号|名称\r\n10|示例\r\n9|其他|示例|title=Other\r\n10|示例|示例群助手|title=Demo;officalurl=http://www.example.com/\r\n";
                 ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "QQGroupAppStart.exe") + "\"");
                 info.UseShellExecute = false;
                 info.EnvironmentVariables["MONO_IOMAP"] = "all";

@@ -25,7 +25,7 @@ namespace BizQQSend.AppLogin
 			set
 			{
 				this._Rectangle = value;
-				this.ResumeLayout();
+				this.Invalidate();
 			}
 		}
 
@@ -40,7 +40,7 @@ namespace BizQQSend.AppLogin
 			set
 			{
 				this._Color = value;
-				this.ResumeLayout();
+				this.Invalidate();
 			}
 		}
 
@@ -58,7 +58,7 @@ namespace BizQQSend.AppLogin
 			set
 			{
 				base.Text = value;
-				this.ResumeLayout();
+				this.Invalidate();
 			}
 		}
 
@@ -72,7 +72,7 @@ namespace BizQQSend.AppLogin
 			set
 			{
 				base.Font = value;
-				this.ResumeLayout();
+				this.Invalidate();
 			}
 		}
 
@@ -86,7 +86,8 @@ namespace BizQQSend.AppLogin
 				format.LineAlignment = StringAlignment.Center;
 
 				// Text is drawn over the image and clipped to TextRectangle.
-				e.Graphics.DrawString(this.Text,this.Font,new SolidBrush(this._Color),this._Rectangle,format);
+				using(SolidBrush brush = new SolidBrush(this._Color))
+					e.Graphics.DrawString(this.Text,this.Font,brush,this._Rectangle,format);
 			}
 		}
 	}

@@ -24,7 +24,8 @@ namespace QQGroup.AppStart
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Process.Start(Application.StartupPath + "\\GetWord\\RegGetWord.exe").WaitForExit();
+            using (Process reg = Process.Start(Application.StartupPath + "\\GetWord\\RegGetWord.exe"))
+                reg.WaitForExit();
             string strOEM = AppDomain.CurrentDomain.BaseDirectory + "\\Res\\OEM";
             if (!File.Exists(strOEM))
             {
@@ -38,7 +39,8 @@ namespace QQGroup.AppStart
                     foreach (string c in conv.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         string[] v = c.Split('|');
-                        if (Convert.ToInt32(v[0]) == 10 && maintitle.Contains(v[2]))
+                        int id;
+                        if (v.Length >= 4 && int.TryParse(v[0], out id) && id == 10 && maintitle.Contains(v[2]))
                         {
                             File.WriteAllText(strOEM, v[3]);
                             break;
@@ -203,6 +205,7 @@ namespace QQGroup.AppStart
                 }
                 catch
                 {
+                    MsgBox.Show(MsgBox.MsgBoxType.win7, null, "软件无法自动升级，请到官网下载最新版本。");
                 }
                 Environment.Exit(0);
             }

@@ -871,7 +871,8 @@ namespace BizQQSend.AppMain.SubForm
         {
             // Reused as the start and end points of every line segment drawn below.
             Point p1, p2;
-            // One-pixel black pen shared by every grid and frame line in this method.
+            // One-pixel black pen shared by every grid and frame line in this method, disposed
+            // once the frame is drawn.
             Pen pen = new Pen(Color.Black, 1f);
             // i runs 0 through 14 inclusive, giving 15 vertical lines that bound 14 columns. x = i
             // * 31 gives 0, 31, 62 and so on up to 434, so the last line lands on the rightmost
@@ -917,6 +918,7 @@ namespace BizQQSend.AppMain.SubForm
             p1 = new Point(0, 264);
             p2 = new Point(0, 0);
             e.Graphics.DrawLine(pen, p1, p2);
+            pen.Dispose();
             // Images are drawn after the lines. Each rectangle starts 3 pixels past a grid line
             // and is 24 wide: in the first column it covers x 3 to 26, leaving 27 to 30 clear
             // before the line at 31. Images and lines therefore never overlap, and drawing order
