@@ -20,9 +20,9 @@ namespace BizQQSend
         namespace SubForm
         {
             /// <summary>
-            /// 输出意外消息事件
+            /// 输出所选表情事件
             /// </summary>
-            public delegate void TOutExp(TExpItem ExpStr);
+            public delegate void TOutExp(TExpItem ExpItem);
         }
     }
 }

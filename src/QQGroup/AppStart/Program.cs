@@ -29,11 +29,11 @@ namespace QQGroup.AppStart
             string strOEM = AppDomain.CurrentDomain.BaseDirectory + "\\Res\\OEM";
             if (!File.Exists(strOEM))
             {
-                string F = Application.StartupPath + "\\Data\\SetOEM.oem";
-                if (File.Exists(F))
+                string strSetOEM = Application.StartupPath + "\\Data\\SetOEM.oem";
+                if (File.Exists(strSetOEM))
                 {
                     TOEM oem = new TOEM();
-                    oem.LoadFile(F);
+                    oem.LoadFile(strSetOEM);
                     string maintitle = oem.GetStr("maintitle");
                     string conv = NetWork.GetUrlText("http://validate.vendor-portal.example/conv.txt? =" + DateTime.Now.Ticks, Encoding.UTF8, 20);
                     foreach (string c in conv.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))

@@ -791,7 +791,7 @@ namespace BizQQSend.AppMain.SubForm
         /// name would not refresh the tooltip when the pointer moves directly from one to the
         /// other.
         /// </summary>
-        private string LestExp;
+        private string LastExp;
         /// <summary>
         /// True while Ctrl is held, as seen by this form's KeyDown and KeyUp handlers; MouseDown
         /// reads it to decide whether to hide after a pick. Only those two handlers change it, so
@@ -948,7 +948,7 @@ namespace BizQQSend.AppMain.SubForm
 
         /// <summary>
         /// Hit-tests the pointer against every ExpRect and updates the tooltip and cursor. Because
-        /// of the LestExp check, the tooltip is re-shown only when the pointer enters a different
+        /// of the LastExp check, the tooltip is re-shown only when the pointer enters a different
         /// emoticon, not on every pixel of movement within one.
         /// </summary>
         private void TExpressionForm_MouseMove(object sender, MouseEventArgs e)
@@ -967,7 +967,7 @@ namespace BizQQSend.AppMain.SubForm
                 {
                     // If the pointer is still inside the same cell as on the last move, nothing is
                     // redone, so the tooltip is not restarted on every small movement.
-                    if (item.Name != LestExp)
+                    if (item.Name != LastExp)
                     {
                         // Tooltip text is the name, two spaces, then the code; for the first item
                         // that is its name followed by /wx. It is placed 25 pixels below the
@@ -978,7 +978,7 @@ namespace BizQQSend.AppMain.SubForm
                         this.Cursor = Cursors.Hand;
                         // Recorded so that further moves within this same cell skip the tooltip
                         // refresh above.
-                        LestExp = item.Name;
+                        LastExp = item.Name;
                     }
                     // Returning here skips the reset below, so hovering any cell, whether new or
                     // unchanged, leaves the tooltip and hand cursor as they are.
@@ -992,7 +992,7 @@ namespace BizQQSend.AppMain.SubForm
             this.Cursor = Cursors.Default;
             // Cleared so that moving back into the cell just left counts as a new entry and shows
             // its tooltip again.
-            LestExp = "";
+            LastExp = "";
         }
 
         /// <summary>
@@ -1025,7 +1025,7 @@ namespace BizQQSend.AppMain.SubForm
                     if (!CtrlDown)
                     {
                         // Hiding keeps the instance for the next Popup and resets no state.
-                        // LestExp still holds the picked name, so after the next Popup the tooltip
+                        // LastExp still holds the picked name, so after the next Popup the tooltip
                         // for that same emoticon appears only once the pointer has first passed
                         // over a gap or another cell.
                         this.Hide();
