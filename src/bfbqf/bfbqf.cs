@@ -21,7 +21,7 @@ namespace bfbqf
         {
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ServerUrl);
+                WebRequest request = WebRequest.Create(ServerUrl);
                 request.Timeout = 20000;
                 using (WebResponse response = request.GetResponse())
                 {

@@ -85,8 +85,7 @@ namespace BizQQSend.AppLogin
 			ImageLogo.Text = RWXComLibrary.RWXCom.GetOEM("title");
 			LinkLabelRegAccount.Tag = RWXComLibrary.RWXCom.GetOEM("reglink");
 			LinkLabelChangePassword.Tag = RWXComLibrary.RWXCom.GetOEM("changepwlink");
-			DialogResult dr = base.ShowDialog();
-			return dr;
+			return base.ShowDialog();
 		}
 
 		/// <summary>

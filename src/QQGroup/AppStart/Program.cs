@@ -173,7 +173,7 @@ namespace QQGroup.AppStart
             if (ServerTime != DateTime.MinValue)
             {
                 long Off = Math.Abs((ServerTime - DateTime.Now).Ticks);
-                if (Off / 10000000 >= 86400L)
+                if (Off / TimeSpan.TicksPerSecond >= 86400L)
                 {
                     MsgBox.Show(MsgBox.MsgBoxType.win7OK, null, "软件检测到您的系统时间异常。\n这可能会造成您使用软件时发生未知错误，造成软件无法正常使用。\n点击确定后软件将自动帮助你校对系统时间。\n若360等杀毒软件拦截，请允许操作，以便软件可以正常使用！！！");
                     Time.SetDate(ServerTime);
@@ -189,7 +189,7 @@ namespace QQGroup.AppStart
                 MsgBox.Show(MsgBox.MsgBoxType.win7, null, "不能连接到更新服务器，请联系管理员");
                 Environment.Exit(0);
             }
-            if (version > 2.9)
+            if (version > Constant.SoftVersion)
             {
                 MsgBox.Show(MsgBox.MsgBoxType.win7OK, null, String.Format("软件已升级到 {0:F1} 版，点击确定后软件将自动升级到最新版本。", version));
                 NetWork.OpenLink(WebURL);
